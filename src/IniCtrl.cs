@@ -34,7 +34,7 @@ namespace SYRIREL
             {
                 return def;
             }
-            List<string> lines = new List<string>(File.ReadAllLines(path));
+            string[] lines = File.ReadAllLines(path);
             int sectionEnd;
             int i = FindKey(lines, section, key, out sectionEnd);
             if (i < 0)
@@ -73,7 +73,7 @@ namespace SYRIREL
         /// Returns the index of the key's line in the section, or -1. sectionEnd is the index after
         /// the section's last non-blank line, or -1 when there is no such section.
         /// </summary>
-        private static int FindKey(List<string> lines, string section, string key, out int sectionEnd)
+        private static int FindKey(IList<string> lines, string section, string key, out int sectionEnd)
         {
             sectionEnd = -1;
             bool inSection = false;
