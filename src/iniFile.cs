@@ -372,7 +372,7 @@ namespace SensorShowEthernet
                 strErrMsg = MSG_ERR_BOARD_VALUE;
                 strBuf = file.GetIniString(SEC_BOARD_VALUE, KEY_BOARD_TAB_VISIBLE, DEF_BOARD_TAB_VISIBLE);
                 blBoardTabVisible = Boolean.Parse(strBuf);
-                strBuf = file.GetIniString(SEC_BOARD_VALUE, KEY_BOARD_IP, DEF_IP);
+                strBuf = file.GetIniString(SEC_BOARD_VALUE, KEY_BOARD_IP, DEF_BOARD_IP);
                 strBoardIP = strBuf;
                 strBuf = file.GetIniString(SEC_BOARD_VALUE, KEY_BOARD_GATEWAY, DEF_BOARD_GATEWAY);
                 strBoardGateway = strBuf;
