@@ -35,8 +35,7 @@ namespace SYRIREL
                 return def;
             }
             string[] lines = File.ReadAllLines(path);
-            int sectionEnd;
-            int i = FindKey(lines, section, key, out sectionEnd);
+            int i = FindKey(lines, section, key, out _);
             if (i < 0)
             {
                 return def;
